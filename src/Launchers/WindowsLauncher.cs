@@ -16,19 +16,19 @@ namespace AutoUpdater.Launchers
 
         public override async Task LaunchGame()
         {
-            string linuxExecutablePath = Path.GetFullPath(Path.Combine(InstallFolder, ExecutableFileName));
+            string executablePath = Path.GetFullPath(Path.Combine(InstallFolder, ExecutableFileName));
             // A missing file returns before launching, so the launcher never quits after a failed
             // start.
-            if (File.Exists(linuxExecutablePath) == false)
+            if (File.Exists(executablePath) == false)
             {
-                Logger.Error(Messages.LauncherFailed(Messages.FileNotFound(linuxExecutablePath)));
+                Logger.Error(Messages.LauncherFailed(Messages.FileNotFound(executablePath)));
                 return;
             }
 
             // Application.OpenURL hands the full file path to the operating system shell, which
             // starts the executable as its own process, so the game keeps running after this
             // launcher quits.
-            Application.OpenURL(linuxExecutablePath);
+            Application.OpenURL(executablePath);
 
             if (QuitOnLaunchGame)
             {
